@@ -307,7 +307,7 @@ public class GameController : MonoBehaviour
 			gameStatusText.text = "Well Done";
 			gameStatusDescription.text = "Congrax !!!. You have completed the level successfully";
 			textGameCompletedIn.GetComponent<Text>().text = "Completed in " + currentMoves + " steps";
-			textGameCompletedIn.SetActive(false);
+			textGameCompletedIn.SetActive(true);
 			gameStatusPanel.SetActive(true);
 			RevMobAdManager.Instance().ShowFullScreenAd();
 		}
@@ -478,9 +478,8 @@ public class GameController : MonoBehaviour
 
 	public void LoadSplashScene()
 	{
-		// Config is reset before the room is left, and the leaving notice is sent only while a
-		// match is still running.
-		Config.ResetOriginalValues();
+		// The leaving notice is sent only while a match is still running, and Config is reset after
+		// the room is left.
 		if (Config.GAME_TYPE == Config.GAME_MULTI_PLAYER)
 		{
 			if (Config.GAME_IN_PROGRESS)
@@ -489,6 +488,7 @@ public class GameController : MonoBehaviour
 			}
 			GameNetworkManager.instance.LeaveRoom();
 		}
+		Config.ResetOriginalValues();
 		SceneManager.LoadScene("SplashScene");
 	}
 

@@ -34,6 +34,7 @@ public class RevMobAdManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		StartCoroutine (ShowAdRandomly ());
 	}
 
 	IEnumerator ShowAdRandomly ()

@@ -25,6 +25,7 @@ public class SettingsHandler : MonoBehaviour
 		}
 		// Photon's name is set even when nothing is stored, in which case it is empty.
 		PhotonNetwork.playerName = defaultName;
+		Config.PlayerName = defaultName;
 
 		MyListener (Config.GAME_TYPE);
 		if (Config.GAME_TYPE == Config.GAME_SINGLE_PLAYER)
