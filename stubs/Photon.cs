@@ -2,6 +2,7 @@
 // process, with PhotonCloud playing the other player's part for the example and the tests. Only the
 // members the scripts, the example and the tests call.
 using System;
+using System.Collections;
 using System.Reflection;
 using UnityEngine;
 
@@ -99,10 +100,20 @@ public static class PhotonNetwork
 
 	public static bool isNonMasterClientInRoom => room != null && !isMasterClient;
 
+	/// <summary>Reaching the master server takes a second, unless the connection drops first.</summary>
 	public static void ConnectUsingSettings (string gameVersion)
 	{
-		connected = true;
-		PhotonCloud.Raise (b => b.OnConnectedToMaster ());
+		PhotonCloud.connecting = true;
+		Engine.All<Photon.PunBehaviour> () [0].StartCoroutine (Connecting ());
+	}
+
+	static IEnumerator Connecting ()
+	{
+		yield return new WaitForSeconds (1f);
+		if (PhotonCloud.connecting) {
+			connected = true;
+			PhotonCloud.Raise (b => b.OnConnectedToMaster ());
+		}
 	}
 
 	/// <summary>Joins the room another player has open, as the second player.</summary>
@@ -141,6 +152,7 @@ public static class PhotonNetwork
 public static class PhotonCloud
 {
 	internal static Room openRoom;
+	internal static bool connecting;
 
 	/// <summary>Another player has a room open for this client to join.</summary>
 	public static void OpenRoom (string name)
@@ -174,6 +186,7 @@ public static class PhotonCloud
 	{
 		PhotonNetwork.LeaveRoom ();
 		PhotonNetwork.connected = false;
+		connecting = false;
 		openRoom = null;
 		Raise (b => b.OnDisconnectedFromPhoton ());
 	}

@@ -62,9 +62,7 @@ public abstract class GameTest : IDisposable
 	{
 		Config.GAME_TYPE = Config.GAME_MULTI_PLAYER;
 		Config.matrixSize = (int)Math.Sqrt (colours.Length);
-		Load ("SplashScene");
-		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
-		Engine.Frame ();
+		Connect ();
 		for (int i = 0; i < colours.Length; i++)
 			GameController.m.AllCells [i].col = colours [i];
 		PhotonCloud.Join ("Bob");
@@ -76,9 +74,15 @@ public abstract class GameTest : IDisposable
 	{
 		Config.GAME_TYPE = Config.GAME_MULTI_PLAYER;
 		PhotonCloud.OpenRoom ("Anns");
+		Connect ();
+	}
+
+	/// <summary>Presses the menu's connect button and waits the second that connecting takes.</summary>
+	protected static void Connect ()
+	{
 		Load ("SplashScene");
 		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
-		Engine.Frame ();
+		Engine.Run (1.1f);
 	}
 
 	protected static void Receive (string message)

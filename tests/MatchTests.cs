@@ -113,8 +113,7 @@ public class MatchTests : GameTest
 	public void WithNoOpponentFor15SecondsTheRoomIsLeft ()
 	{
 		Config.GAME_TYPE = Config.GAME_MULTI_PLAYER;
-		Load ("SplashScene");
-		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
+		Connect ();
 		Engine.Run (14.5f);
 		Assert.True (Active ("WaitPanel"));
 		Engine.Run (1f);

@@ -41,9 +41,7 @@ public class SettingsAndMatchmakingTests : GameTest
 	[Fact]
 	public void ConnectWithNoOpenRoomCreatesOneAsMaster ()
 	{
-		Load ("SplashScene");
-		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
-		Engine.Frame ();
+		Connect ();
 		Assert.Equal ("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.True (PhotonNetwork.isMasterClient);
 	}
@@ -52,9 +50,7 @@ public class SettingsAndMatchmakingTests : GameTest
 	public void ConnectWithARoomOpenJoinsItAsTheOtherPlayer ()
 	{
 		PhotonCloud.OpenRoom ("Bobs");
-		Load ("SplashScene");
-		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
-		Engine.Frame ();
+		Connect ();
 		Assert.Equal ("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.Equal ("Bobs", PhotonNetwork.room.Name);
 		Assert.True (PhotonNetwork.isNonMasterClientInRoom);
@@ -69,13 +65,15 @@ public class SettingsAndMatchmakingTests : GameTest
 		PhotonCloud.Drop ();
 		Assert.True (Active ("ControlPanel"));
 		Assert.False (Active ("ProgressLabel"));
+		Engine.Run (1.1f);
+		Assert.True (Active ("ControlPanel"));
 	}
 
 	[Fact]
-	public void SpinnerTurnsBy75DegreesASecond ()
+	public void SpinnerTurnsBy75DegreesInTheSecondOfConnecting ()
 	{
 		Load ("SplashScene");
-		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().progressLabel.SetActive (true);
+		GameObject.Find ("Launcher").GetComponent<NetworkManager> ().Connect ();
 		Engine.Run (1f);
 		Assert.Equal (-75f, GameObject.Find ("Spinner").transform.eulerAngles.z, 3);
 	}
