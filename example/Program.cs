@@ -50,7 +50,7 @@ public static class Program
 			Show ();
 			break;
 		case "room":
-			PhotonCloud.OpenRoom (rest);
+			PhotonCloud.OpenRoom (rest, "GameScene");
 			break;
 		case "join":
 			PhotonCloud.Join (rest);

@@ -208,7 +208,7 @@ public class GameController : MonoBehaviour
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			SceneManager.LoadScene("SplashScene");
+			CloseGame();
 		}
 		// Config.waitTime is shared with ShowWaitPanel, which gives up once it reaches 15 seconds.
 		if (startCounter)
@@ -468,6 +468,7 @@ public class GameController : MonoBehaviour
 		{
 			GameNetworkManager.instance.LeaveRoom();
 		}
+		Config.ResetOriginalValues();
 		SceneManager.LoadScene("SplashScene");
 	}
 

@@ -132,8 +132,11 @@ public class NetworkManager : Photon.PunBehaviour
 		Debug.Log ("DemoAnimator/Launcher: OnJoinedRoom() called by PUN. Now this client is in a room.");
 		Debug.Log ("Room Joined by the player = " + PhotonNetwork.room.Name);		
 
-		// Runs for both the creator and the joiner of the room.
-		PhotonNetwork.LoadLevel ("GameScene");
+		// Only the room's creator loads the scene; automaticallySyncScene has already brought the
+		// joiner to the same scene.
+		if (PhotonNetwork.isMasterClient) {
+			PhotonNetwork.LoadLevel ("GameScene");
+		}
 	}
 
 	#endregion

@@ -62,6 +62,8 @@ public class RoomOptions
 public class Room
 {
 	public string Name;
+	/// <summary>The scene its master client loaded.</summary>
+	internal string level;
 }
 
 public class PhotonPlayer
@@ -116,7 +118,10 @@ public static class PhotonNetwork
 		}
 	}
 
-	/// <summary>Joins the room another player has open, as the second player.</summary>
+	/// <summary>
+	/// Joins the room another player has open, as the second player; with automaticallySyncScene the
+	/// master's scene is loaded.
+	/// </summary>
 	public static void JoinRandomRoom ()
 	{
 		if (PhotonCloud.openRoom == null) {
@@ -126,6 +131,8 @@ public static class PhotonNetwork
 		room = PhotonCloud.openRoom;
 		PhotonCloud.openRoom = null;
 		isMasterClient = false;
+		if (automaticallySyncScene)
+			LoadLevel (room.level);
 		PhotonCloud.Raise (b => b.OnJoinedRoom ());
 	}
 
@@ -154,10 +161,10 @@ public static class PhotonCloud
 	internal static Room openRoom;
 	internal static bool connecting;
 
-	/// <summary>Another player has a room open for this client to join.</summary>
-	public static void OpenRoom (string name)
+	/// <summary>Another player has a room open for this client to join, with that scene loaded.</summary>
+	public static void OpenRoom (string name, string level)
 	{
-		openRoom = new Room { Name = name };
+		openRoom = new Room { Name = name, level = level };
 	}
 
 	/// <summary>A player joins this client's room.</summary>

@@ -73,7 +73,7 @@ public abstract class GameTest : IDisposable
 	protected static void JoinMatch ()
 	{
 		Config.GAME_TYPE = Config.GAME_MULTI_PLAYER;
-		PhotonCloud.OpenRoom ("Anns");
+		PhotonCloud.OpenRoom ("Anns", "GameScene");
 		Connect ();
 	}
 

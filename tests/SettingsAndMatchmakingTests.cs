@@ -49,7 +49,7 @@ public class SettingsAndMatchmakingTests : GameTest
 	[Fact]
 	public void ConnectWithARoomOpenJoinsItAsTheOtherPlayer ()
 	{
-		PhotonCloud.OpenRoom ("Bobs");
+		PhotonCloud.OpenRoom ("Bobs", "GameScene");
 		Connect ();
 		Assert.Equal ("GameScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene ().name);
 		Assert.Equal ("Bobs", PhotonNetwork.room.Name);

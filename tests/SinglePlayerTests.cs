@@ -78,9 +78,11 @@ public class SinglePlayerTests : GameTest
 		Assert.True (Active ("Launcher"));
 
 		HostMatch (0, 1, 2, 3);
+		Game.ChooseColor (1);
 		Game.CloseGame ();
 		Engine.Frame ();
 		Assert.True (Active ("Launcher"));
 		Assert.Null (PhotonNetwork.room);
+		Assert.True (Config.MY_TURN);
 	}
 }
