@@ -173,13 +173,13 @@ public class GameController : MonoBehaviour
 		m = new Matrix(cells);
 		m.showMatrixColors();
 		rectTransform = board.GetComponent<RectTransform>();
-		float x = rectTransform.sizeDelta.x;
+		float boardWidth = rectTransform.sizeDelta.x;
 		grid = board.GetComponent<GridLayoutGroup>();
 		grid.constraintCount = cells;
 		// Cells are square and fill the board width, e.g. a 600-unit board with 12 cells gives
 		// 50-unit cells.
-		float num = x / (float)cells;
-		Vector2 cellSize = new Vector2(num, num);
+		float cellWidth = boardWidth / (float)cells;
+		Vector2 cellSize = new Vector2(cellWidth, cellWidth);
 		grid.cellSize = cellSize;
 		// Cells are created a moment later by the coroutine, so AllCells[i].go is null until it
 		// has run.
@@ -325,32 +325,32 @@ public class GameController : MonoBehaviour
 	{
 		if (Config.MY_TURN)
 		{
-			int num = 0;
-			int num2 = 0;
+			int myRootIndex = 0;
+			int opponentRootIndex = 0;
 			if (Config.MY_NETWORK_ID == 1)
 			{
 				// Player 1 owns the first cell and player 2 the last, so each side's root is the
 				// other's opposite corner.
-				num = 0;
-				num2 = m.AllCells.Count - 1;
+				myRootIndex = 0;
+				opponentRootIndex = m.AllCells.Count - 1;
 			}
 			else
 			{
-				num = m.AllCells.Count - 1;
-				num2 = 0;
+				myRootIndex = m.AllCells.Count - 1;
+				opponentRootIndex = 0;
 			}
-			if (m.AllCells[num].col == index)
+			if (m.AllCells[myRootIndex].col == index)
 			{
 				return;
 			}
 			// Taking the opponent's current colour is refused, so the two regions keep different
 			// colours.
-			if (m.AllCells[num2].col == index)
+			if (m.AllCells[opponentRootIndex].col == index)
 			{
 				StartCoroutine(ShowToastForSameColor());
 				return;
 			}
-			HandleMyCellFilling(num, index);
+			HandleMyCellFilling(myRootIndex, index);
 			// Count is read after filling so the value sent and the result check include this
 			// move's gain.
 			MY_OWN_CELL = m.HumanCells.Count;
@@ -358,11 +358,11 @@ public class GameController : MonoBehaviour
 			if (Config.MY_NETWORK_ID == 1)
 			{
 				// "T" or "B" tags which corner made the move; the receiver depends on this.
-				GameObject.Find("GameNetworkManager").GetComponent<GameNetworkManager>().SendMoves("T", m.AllCells[num].col, m.HumanCells.Count);
+				GameObject.Find("GameNetworkManager").GetComponent<GameNetworkManager>().SendMoves("T", m.AllCells[myRootIndex].col, m.HumanCells.Count);
 			}
 			else
 			{
-				GameObject.Find("GameNetworkManager").GetComponent<GameNetworkManager>().SendMoves("B", m.AllCells[num].col, m.HumanCells.Count);
+				GameObject.Find("GameNetworkManager").GetComponent<GameNetworkManager>().SendMoves("B", m.AllCells[myRootIndex].col, m.HumanCells.Count);
 			}
 			// The turn passes only after a move is accepted; rejected picks leave MY_TURN set.
 			Config.MY_TURN = false;
@@ -556,12 +556,12 @@ public class GameController : MonoBehaviour
 		// Relies on AllCells holding exactly cells * cells entries in the grid's row order.
 		for (int i = 0; i < cells * cells; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(cell);
+			GameObject cellObject = UnityEngine.Object.Instantiate(cell);
 			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			gameObject.GetComponent<Image>().color = color;
-			gameObject.transform.parent = board.transform;
-			gameObject.transform.localScale = Vector3.one;
-			m.AllCells[i].go = gameObject;
+			cellObject.GetComponent<Image>().color = color;
+			cellObject.transform.parent = board.transform;
+			cellObject.transform.localScale = Vector3.one;
+			m.AllCells[i].go = cellObject;
 		}
 	}
 
@@ -575,12 +575,12 @@ public class GameController : MonoBehaviour
 		}
 		for (int i = 0; i < m.AllCells.Count; i++)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(cell);
+			GameObject cellObject = UnityEngine.Object.Instantiate(cell);
 			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			gameObject.GetComponent<Image>().color = color;
-			gameObject.transform.parent = board.transform;
-			gameObject.transform.localScale = Vector3.one;
-			m.AllCells[i].go = gameObject;
+			cellObject.GetComponent<Image>().color = color;
+			cellObject.transform.parent = board.transform;
+			cellObject.transform.localScale = Vector3.one;
+			m.AllCells[i].go = cellObject;
 		}
 	}
 
@@ -588,15 +588,15 @@ public class GameController : MonoBehaviour
 	{
 		// Expects a leading tag followed by one colour per cell; the tag is skipped, e.g.
 		// "MID,2,0,5,1" gives 4 cells and edge 2.
-		string[] array = matrixString.Split(',');
-		int num = array.Length - 1;
-		float num2 = Mathf.Sqrt(num);
+		string[] values = matrixString.Split(',');
+		int cellCount = values.Length - 1;
+		float edge = Mathf.Sqrt(cellCount);
 		// A cell count that is not a square number is truncated, e.g. 10 values give edge 3.
-		m.edge = (int)num2;
+		m.edge = (int)edge;
 		List<Cell> list = new List<Cell>();
-		for (int i = 1; i <= num; i++)
+		for (int i = 1; i <= cellCount; i++)
 		{
-			list.Add(new Cell(int.Parse(array[i]), m.IndexToPoint(i - 1)));
+			list.Add(new Cell(int.Parse(values[i]), m.IndexToPoint(i - 1)));
 		}
 		return list;
 	}
