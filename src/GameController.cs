@@ -178,9 +178,8 @@ public class GameController : MonoBehaviour
 		grid.constraintCount = cells;
 		// Cells are square and fill the board width, e.g. a 600-unit board with 12 cells gives
 		// 50-unit cells.
-		float cellWidth = boardWidth / (float)cells;
-		Vector2 cellSize = new Vector2(cellWidth, cellWidth);
-		grid.cellSize = cellSize;
+		float cellWidth = boardWidth / cells;
+		grid.cellSize = new Vector2(cellWidth, cellWidth);
 		// Cells are created a moment later by the coroutine, so AllCells[i].go is null until it
 		// has run.
 		StartCoroutine(SpawnCells());
@@ -234,8 +233,7 @@ public class GameController : MonoBehaviour
 	{
 		for (int i = 0; i < m.AllCells.Count; i++)
 		{
-			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			m.AllCells[i].go.GetComponent<Image>().color = color;
+			m.AllCells[i].go.GetComponent<Image>().color = Config.CELL_COLOR[m.AllCells[i].col];
 		}
 	}
 
@@ -282,8 +280,7 @@ public class GameController : MonoBehaviour
 		m.StartColorProcessing(m.AllCells[0], index);
 		for (int i = 0; i < m.AllCells.Count; i++)
 		{
-			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			m.AllCells[i].go.GetComponent<Image>().color = color;
+			m.AllCells[i].go.GetComponent<Image>().color = Config.CELL_COLOR[m.AllCells[i].col];
 		}
 		currentMoves++;
 		currentMovesText.text = string.Empty + currentMoves;
@@ -556,9 +553,8 @@ public class GameController : MonoBehaviour
 		// Relies on AllCells holding exactly cells * cells entries in the grid's row order.
 		for (int i = 0; i < cells * cells; i++)
 		{
-			GameObject cellObject = UnityEngine.Object.Instantiate(cell);
-			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			cellObject.GetComponent<Image>().color = color;
+			GameObject cellObject = Instantiate(cell);
+			cellObject.GetComponent<Image>().color = Config.CELL_COLOR[m.AllCells[i].col];
 			cellObject.transform.parent = board.transform;
 			cellObject.transform.localScale = Vector3.one;
 			m.AllCells[i].go = cellObject;
@@ -571,13 +567,12 @@ public class GameController : MonoBehaviour
 		// Destroy takes effect at the end of the frame, so child indices stay valid while looping.
 		for (int k = 0; k < board.transform.childCount; k++)
 		{
-			UnityEngine.Object.Destroy(board.transform.GetChild(k).gameObject);
+			Destroy(board.transform.GetChild(k).gameObject);
 		}
 		for (int i = 0; i < m.AllCells.Count; i++)
 		{
-			GameObject cellObject = UnityEngine.Object.Instantiate(cell);
-			Color color = Config.CELL_COLOR[m.AllCells[i].col];
-			cellObject.GetComponent<Image>().color = color;
+			GameObject cellObject = Instantiate(cell);
+			cellObject.GetComponent<Image>().color = Config.CELL_COLOR[m.AllCells[i].col];
 			cellObject.transform.parent = board.transform;
 			cellObject.transform.localScale = Vector3.one;
 			m.AllCells[i].go = cellObject;
@@ -590,9 +585,8 @@ public class GameController : MonoBehaviour
 		// "MID,2,0,5,1" gives 4 cells and edge 2.
 		string[] values = matrixString.Split(',');
 		int cellCount = values.Length - 1;
-		float edge = Mathf.Sqrt(cellCount);
 		// A cell count that is not a square number is truncated, e.g. 10 values give edge 3.
-		m.edge = (int)edge;
+		m.edge = (int)Mathf.Sqrt(cellCount);
 		List<Cell> list = new List<Cell>();
 		for (int i = 1; i <= cellCount; i++)
 		{

@@ -39,7 +39,6 @@ public class Matrix
 	public Matrix (int edge, List<Cell> AllCells)
 	{			
 		this.edge = edge;
-		int ELEMENTS = edge * edge; 
 
 		this.AllCells = AllCells;
 
